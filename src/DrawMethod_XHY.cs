@@ -59,8 +59,8 @@ namespace DrawMethod_XHY
 
             ulong outerId = CCreateObject.CreatePline(ref outerPoints[0], outerPoints.Length, true);//创建主体底盘厚板
             ulong innerId = CCreateObject.CreatePline(ref innerPoints[0], innerPoints.Length, true);
-            ulong[] f1vertexes = { outerId, innerId };
-            ulong outerSolid = CCreateObject.LoftSolid(ref f1vertexes[0], f1vertexes.Length);
+            ulong[] outerInnerIds = { outerId, innerId };
+            ulong outerSolid = CCreateObject.LoftSolid(ref outerInnerIds[0], outerInnerIds.Length);
             // The outlines are deleted once lofted, so only the solid remains in the drawing.
             CCreateObject.ObjectDelete(outerId);
             CCreateObject.ObjectDelete(innerId);
@@ -97,11 +97,11 @@ namespace DrawMethod_XHY
 
             CCreateObject.ObjectDelete(out_stPadPLine);
             CCreateObject.ObjectDelete(in_stPadPLine);
-            ulong[] f1vertexes2 = { outerSolid, out_in_stPadSolid };
+            ulong[] outerAndPadSolids = { outerSolid, out_in_stPadSolid };
 
             // Subtracts the pad solid from the main solid; the pad lies inside the main outline
             // because its width excludes the two side pads.
-            ulong boolDiffSolid = CCreateObject.BoolDiff(ref f1vertexes2[0], f1vertexes2.Length);
+            ulong boolDiffSolid = CCreateObject.BoolDiff(ref outerAndPadSolids[0], outerAndPadSolids.Length);
             // Rotation comes before the move so the solid turns about the origin rather than about
             // the target point.
             CCreateObject.ObjectTransform_Z(boolDiffSolid, yaw);
